@@ -7,6 +7,8 @@ using System.IO.Compression;
 using System.Diagnostics;
 using System.Drawing;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using System.Text;
 using System.Drawing.Printing;
 
@@ -16,6 +18,46 @@ namespace Der_Große_Preis
 {
     public partial class Tableau : Form
     {
+        //die Felder in der Reihenfolge Kategorie 1 Feld 1 ... Kategorie 5 Feld 5, und die sechs Gruppen
+        Label[] labels;
+        Button[] buttons;
+        TextBox[] gruppen;
+        Label[] punkteAnzeigen;
+        Button[] addieren;
+        //antworten[Kategorie, Zeile] und die Überschriften aus tableau.xml
+        string[,] antworten = new string[5, 5];
+        string[] ueberschriften = new string[5];
+        int aktiveGruppen = 6;
+        //das Feld, das zuletzt aufgedeckt wurde und noch keine Punkte vergeben hat
+        int aktuellesFeld = -1;
+        //der Ordner, in den "Spiel öffnen" entpackt
+        string pfad = Path.Combine(Directory.GetParent(System.Windows.Forms.Application.UserAppDataPath).FullName, "temp");
+        string dateiname, pfadMerken, pfadZumTableau;
+        int punkteGruppe1, punkteGruppe2, punkteGruppe3, punkteGruppe4, punkteGruppe5, punkteGruppe6;
+        Color lbPunkte1Hintergrund, lbPunkte2Hintergrund, lbPunkte3Hintergrund, lbPunkte4Hintergrund, lbPunkte5Hintergrund, lbPunkte6Hintergrund;
+
+        public Tableau()
+        {
+            InitializeComponent();
+            labels = new Label[] { label1_1, label1_2, label1_3, label1_4, label1_5, label2_1, label2_2, label2_3, label2_4, label2_5,
+                label3_1, label3_2, label3_3, label3_4, label3_5, label4_1, label4_2, label4_3, label4_4, label4_5,
+                label5_1, label5_2, label5_3, label5_4, label5_5 };
+            buttons = new Button[] { button1_1, button1_2, button1_3, button1_4, button1_5, button2_1, button2_2, button2_3, button2_4, button2_5,
+                button3_1, button3_2, button3_3, button3_4, button3_5, button4_1, button4_2, button4_3, button4_4, button4_5,
+                button5_1, button5_2, button5_3, button5_4, button5_5 };
+            gruppen = new TextBox[] { tbGrp1, tbGrp2, tbGrp3, tbGrp4, tbGrp5, tbGrp6 };
+            punkteAnzeigen = new Label[] { lbPunkte1, lbPunkte2, lbPunkte3, lbPunkte4, lbPunkte5, lbPunkte6 };
+            addieren = new Button[] { btnPunkte1, btnPunkte2, btnPunkte3, btnPunkte4, btnPunkte5, btnPunkte6 };
+            //die Gruppenfarben aus den Benutzereinstellungen
+            lbPunkte1.BackColor = Settings.Default.Farbe_Grp1;
+            lbPunkte2.BackColor = Settings.Default.Farbe_Grp2;
+            lbPunkte3.BackColor = Settings.Default.Farbe_Grp3;
+            lbPunkte4.BackColor = Settings.Default.Farbe_Grp4;
+            lbPunkte5.BackColor = Settings.Default.Farbe_Grp5;
+            lbPunkte6.BackColor = Settings.Default.Farbe_Grp6;
+            punktfarbenMerken();
+            reset();
+        }
 
         /// <summary>
         /// Selecting index n activates n + 1 groups, and index 0 activates all six, the same as
@@ -167,6 +209,31 @@ namespace Der_Große_Preis
         //Diese Methode speichert den aktuellen Spielstand des Tableaus
         private void aktuellesSpielSpeichernToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            spielstandSpeichern();
+
+            //und jetzt exportieren
+            SaveFileDialog sfd = new SaveFileDialog();
+            sfd.Filter = "Spielstände (*.tba)|*.tba|Alle Dateien (*.*)|*.*";
+
+            if (sfd.ShowDialog() == DialogResult.OK)
+            {
+                string filename = sfd.FileName;
+                try
+                {
+                    // CreateFromDirectory throws if the target file already exists, and that
+                    // exception is shown in the message box.
+                    ZipFile.CreateFromDirectory(pfad, filename);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
+            }
+        }
+
+        //schreibt den Spielstand nach spielstandMerken.txt im Ordner pfad
+        private void spielstandSpeichern()
+        {
             // Builds the save text in a fixed order that spielÖffnenToolStripMenuItem_Click reads
             // back by position: 25 fields of three lines each, then 25 button texts, 6 group
             // names, 6 point values and 6 point colours. Any added or reordered line shifts every
@@ -201,8 +268,8 @@ namespace Der_Große_Preis
                     // the field, so label 7 reads antworten[1, 2]. The load code uses the same
                     // mapping as antworten[i / 5, i % 5].
                     k.feld1 = antworten[zaehler_fuer_antworten, zaehler_fuer_labels % 5];
-                    // The colour is written through Color.ToString, for example "Color [White]" or
-                    // "Color [A=255, R=10, G=20, B=30]". The loader parses exactly this text.
+                    // The colour is written through Color.ToString, for example "Color [White]",
+                    // "Color [LightYellow]" or "Color [A=255, R=10, G=20, B=30]". The loader parses exactly this text.
                     spielstand_speichern.Append(labels[zaehler_fuer_labels].BackColor);//die Hintergrundfarbe
                     spielstand_speichern.Append('\n');
                     zaehler_fuer_labels = zaehler_fuer_labels + 1;
@@ -401,25 +468,6 @@ namespace Der_Große_Preis
             {
                 MessageBox.Show("Das Speichern des Strings hat leider nicht geklappt.\n" + ex.Message);
             }
-
-            //und jetzt exportieren
-            SaveFileDialog sfd = new SaveFileDialog();
-            sfd.Filter = "Spielstände (*.tba)|*.tba|Alle Dateien (*.*)|*.*";
-
-            if (sfd.ShowDialog() == DialogResult.OK)
-            {
-                string filename = sfd.FileName;
-                try
-                {
-                    // CreateFromDirectory throws if the target file already exists, and that
-                    // exception is shown in the message box.
-                    ZipFile.CreateFromDirectory(pfad, filename);
-                }
-                catch (Exception ex)
-                {
-                    MessageBox.Show(ex.Message);
-                }
-            }
         }
 
         private void spielÖffnenToolStripMenuItem_Click(object sender, EventArgs e)
@@ -532,9 +580,9 @@ namespace Der_Große_Preis
                     //die Hintergründe der Labels und die Antworten einsetzen 
                     for (int i = 0; i < 25; i++)
                     {
-                        // White is stored by name and set directly. Other colours are taken apart
-                        // from their A, R, G, B parts.
-                        if (!zz[i].Equals("Color [White]"))
+                        // A named colour such as "Color [White]" or "Color [LightYellow]" has no '='
+                        // and is set by its name. Other colours are taken apart from their A, R, G, B parts.
+                        if (zz[i].Contains("="))
                         {
                             // Removes the leading "Color [" (seven characters) and turns the
                             // closing bracket into a space.
@@ -562,7 +610,7 @@ namespace Der_Große_Preis
 
                         else
                         {
-                            labels[i].BackColor = Color.White;
+                            labels[i].BackColor = Color.FromName(zz[i].Substring(7).TrimEnd(']'));
 
                         }
                         // An image is loaded only when the field was saved with an image and its
@@ -650,6 +698,12 @@ namespace Der_Große_Preis
 
                     for (int i = 0; i < 6; i++)
                     {
+                        // A named colour ("Color [LightYellow]") has no '=' and is set by its name.
+                        if (!punkt_Hintergrund[i].Contains("="))
+                        {
+                            punkteAnzeigen[i].BackColor = Color.FromName(punkt_Hintergrund[i].Substring(7).TrimEnd(']'));
+                            continue;
+                        }
                         punkt_Hintergrund[i] = punkt_Hintergrund[i].Remove(0, 7);
                         punkt_Hintergrund[i] = punkt_Hintergrund[i].Replace(']', ' ');
                         string[] c = new string[4];
@@ -668,6 +722,8 @@ namespace Der_Große_Preis
                         punkteAnzeigen[i].BackColor = Color.FromArgb(clr[0], clr[1], clr[2], clr[3]);
 
                     }
+                    //die gespeicherten Farben folgen den geladenen, damit das nächste Speichern sie behält
+                    punktfarbenMerken();
                     // The score counters are taken back from the restored labels, so later
                     // additions continue from the loaded values.
                     punkteGruppe1 = int.Parse(lbPunkte1.Text);
@@ -1130,8 +1186,8 @@ namespace Der_Große_Preis
 
         /// <summary>
         /// Resets to the built-in colours and saves them in the user settings, so they also apply
-        /// at the next start. Field colours and the stored lbPunkteXHintergrund values are not
-        /// changed here.
+        /// at the next start. The stored lbPunkteXHintergrund values follow, so that saving keeps
+        /// them; field colours are not changed here.
         /// </summary>
         private void farbschemaZurücksetzenToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -1141,6 +1197,7 @@ namespace Der_Große_Preis
             lbPunkte4.BackColor = Color.FromName("PaleGreen");
             lbPunkte5.BackColor = Color.FromName("Khaki");
             lbPunkte6.BackColor = Color.FromName("LightSalmon");
+            punktfarbenMerken();
             Settings.Default.Farbe_Grp1 = Color.FromName("LightYellow");
             Settings.Default.Farbe_Grp2 = Color.FromName("AntiqueWhite");
             Settings.Default.Farbe_Grp3 = Color.FromName("PowderBlue");
@@ -1148,6 +1205,200 @@ namespace Der_Große_Preis
             Settings.Default.Farbe_Grp5 = Color.FromName("Khaki");
             Settings.Default.Farbe_Grp6 = Color.FromName("LightSalmon");
             Settings.Default.Save();
+        }
+
+        //die gespeicherten Farben folgen den Punkteanzeigen
+        private void punktfarbenMerken()
+        {
+            lbPunkte1Hintergrund = lbPunkte1.BackColor;
+            lbPunkte2Hintergrund = lbPunkte2.BackColor;
+            lbPunkte3Hintergrund = lbPunkte3.BackColor;
+            lbPunkte4Hintergrund = lbPunkte4.BackColor;
+            lbPunkte5Hintergrund = lbPunkte5.BackColor;
+            lbPunkte6Hintergrund = lbPunkte6.BackColor;
+        }
+
+        //liest tableau.xml: Zeile 0 die Überschriften, Zeilen 1 bis 5 die Einträge der Felder 20 ... 100
+        private void xmlEinlesen(string ordner)
+        {
+            DataSet ds = new DataSet();
+            ds.ReadXml(Path.Combine(ordner, "tableau.xml"));
+            DataTable tabelle = ds.Tables[0];
+            for (int k = 0; k < 5; k++)
+            {
+                ueberschriften[k] = tabelle.Rows[0][k].ToString();
+                for (int r = 0; r < 5; r++)
+                {
+                    antworten[k, r] = tabelle.Rows[r + 1][k].ToString();
+                }
+            }
+        }
+
+        //deckt das Feld i auf: Joker, Bild aus pfad\images oder Text
+        private void fragenUndAntwortenAnzeigen(int i)
+        {
+            string eintrag = antworten[i / 5, i % 5] ?? "";
+            string bild = Path.Combine(pfad, "images", eintrag.Split(';')[0]);
+            if (eintrag.Equals("Joker"))
+            {
+                labels[i].Text = "Joker";
+                buttons[i].Text = "Joker";
+            }
+            else
+            {
+                if (eintrag.Length > 0 && File.Exists(bild))
+                {
+                    Image image = Image.FromFile(bild);
+                    labels[i].Text = "";
+                    labels[i].BackgroundImage = image;
+                    labels[i].BackgroundImageLayout = ImageLayout.Zoom;
+                    bildAnzeigen(image);
+                }
+                else
+                {
+                    labels[i].Text = eintrag;
+                }
+                buttons[i].Text = "Antwort";
+            }
+            aktuellesFeld = i;
+        }
+
+        //die Punkte des zuletzt aufgedeckten Feldes gehen an die Gruppe, das Feld nimmt ihre Farbe an
+        private void punkteVergeben(ref int punkte, Label anzeige)
+        {
+            if (aktuellesFeld < 0)
+                return;
+            punkte = punkte + (aktuellesFeld % 5 + 1) * 20;
+            anzeige.Text = punkte.ToString();
+            labels[aktuellesFeld].BackColor = anzeige.BackColor;
+            aktuellesFeld = -1;
+        }
+
+        private void btnPunkte1_Click(object sender, EventArgs e)
+        {
+            punkteVergeben(ref punkteGruppe1, lbPunkte1);
+        }
+
+        private void btnPunkte2_Click(object sender, EventArgs e)
+        {
+            punkteVergeben(ref punkteGruppe2, lbPunkte2);
+        }
+
+        private void btnPunkte3_Click(object sender, EventArgs e)
+        {
+            punkteVergeben(ref punkteGruppe3, lbPunkte3);
+        }
+
+        private void btnPunkte4_Click(object sender, EventArgs e)
+        {
+            punkteVergeben(ref punkteGruppe4, lbPunkte4);
+        }
+
+        private void btnPunkte5_Click(object sender, EventArgs e)
+        {
+            punkteVergeben(ref punkteGruppe5, lbPunkte5);
+        }
+
+        private void btnPunkte6_Click(object sender, EventArgs e)
+        {
+            punkteVergeben(ref punkteGruppe6, lbPunkte6);
+        }
+
+        //zurück zum Anfangszustand; die Gruppennamen bleiben, die Punkte der aktiven Gruppen werden 0
+        private void reset()
+        {
+            lbKategorie1.Text = "";
+            lbKategorie2.Text = "";
+            lbKategorie3.Text = "";
+            lbKategorie4.Text = "";
+            lbKategorie5.Text = "";
+            for (int i = 0; i < 25; i++)
+            {
+                labels[i].Text = "";
+                labels[i].BackColor = Color.White;
+                labels[i].BackgroundImage = null;
+                buttons[i].Text = ((i % 5 + 1) * 20).ToString();
+            }
+            for (int i = 0; i < 6; i++)
+            {
+                gruppen[i].Enabled = punkteAnzeigen[i].Enabled = addieren[i].Enabled = i < aktiveGruppen;
+                if (i < aktiveGruppen)
+                    punkteAnzeigen[i].Text = "0";
+            }
+            punkteGruppe1 = 0;
+            punkteGruppe2 = 0;
+            if (aktiveGruppen > 2) punkteGruppe3 = 0;
+            if (aktiveGruppen > 3) punkteGruppe4 = 0;
+            if (aktiveGruppen > 4) punkteGruppe5 = 0;
+            if (aktiveGruppen > 5) punkteGruppe6 = 0;
+            antworten = new string[5, 5];
+            ueberschriften = new string[5];
+            aktuellesFeld = -1;
+            pfadMerken = null;
+        }
+
+        //speichert das Spiel in die geöffnete Datei zurück, sonst wie "aktuelles Spiel speichern"
+        private void tableauSpeichern()
+        {
+            if (pfadMerken == null)
+            {
+                aktuellesSpielSpeichernToolStripMenuItem_Click(this, EventArgs.Empty);
+                return;
+            }
+            spielstandSpeichern();
+            try
+            {
+                File.Delete(pfadMerken);
+                ZipFile.CreateFromDirectory(pfad, pfadMerken);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        private void dateinamenUebergeben(NeuesTableau ntb)
+        {
+            ntb.dateiname = dateiname;
+            ntb.pfadZumTableau = pfadZumTableau;
+        }
+
+        //Vorschau der Überschriften und Einträge; der Druckknopf der Vorschau druckt auf den Standarddrucker
+        private void drucken()
+        {
+            PrintDocument dokument = new PrintDocument();
+            dokument.PrintPage += new PrintPageEventHandler(dokument_PrintPage);
+            PrintPreviewDialog vorschau = new PrintPreviewDialog();
+            vorschau.Document = dokument;
+            //Monos Vorschau druckt mit ihrem Druckknopf, dem ersten ihrer ToolBar, nicht selbst und lässt ihren
+            //PreviewPrintController im Dokument; die Vorschau von .NET hat keine ToolBar
+            foreach (ToolBar leiste in vorschau.Controls.OfType<ToolBar>())
+            {
+                leiste.ButtonClick += delegate (object s, ToolBarButtonClickEventArgs ev)
+                {
+                    if (leiste.Buttons.IndexOf(ev.Button) == 0)
+                    {
+                        dokument.PrintController = new StandardPrintController();
+                        dokument.Print();
+                    }
+                };
+            }
+            vorschau.ShowDialog();
+        }
+
+        private void dokument_PrintPage(object sender, PrintPageEventArgs e)
+        {
+            StringBuilder text = new StringBuilder();
+            for (int k = 0; k < 5; k++)
+            {
+                text.Append(ueberschriften[k] + "\n");
+                for (int r = 0; r < 5; r++)
+                {
+                    text.Append((r + 1) * 20 + ": " + antworten[k, r] + "\n");
+                }
+                text.Append("\n");
+            }
+            e.Graphics.DrawString(text.ToString(), new Font("Arial", 11), Brushes.Black, e.MarginBounds);
         }
     }
               
