@@ -65,21 +65,23 @@ namespace Der_Große_Preis
         {
             string ordner = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(ordner);
+            //die Kopie nimmt die Dateinamen auf, die Tabelle behält die Pfade für ein weiteres Speichern
+            DataTable kopie = tabelle.Copy();
             //ein Eintrag, der der Pfad einer Datei ist, wird nach images kopiert und durch den Dateinamen ersetzt
             for (int r = 1; r < 6; r++)
             {
                 for (int k = 0; k < 5; k++)
                 {
-                    string eintrag = tabelle.Rows[r][k].ToString();
+                    string eintrag = kopie.Rows[r][k].ToString();
                     if (File.Exists(eintrag))
                     {
                         Directory.CreateDirectory(Path.Combine(ordner, "images"));
                         File.Copy(eintrag, Path.Combine(ordner, "images", Path.GetFileName(eintrag)), true);
-                        tabelle.Rows[r][k] = Path.GetFileName(eintrag);
+                        kopie.Rows[r][k] = Path.GetFileName(eintrag);
                     }
                 }
             }
-            tabelle.WriteXml(Path.Combine(ordner, "tableau.xml"), XmlWriteMode.WriteSchema);
+            kopie.WriteXml(Path.Combine(ordner, "tableau.xml"), XmlWriteMode.WriteSchema);
             //die 118 Zeilen, die "Spiel öffnen" liest: Felder, Knöpfe, Gruppennamen, Punkte, Gruppenfarben
             StringBuilder spielstand = new StringBuilder();
             for (int i = 0; i < 25; i++)
