@@ -493,8 +493,8 @@ namespace Der_Große_Preis
                     //die zip-Datei
                     String zip_pfad = ofd.FileName;
 
-                    // dateiname, pfadMerken and pfadZumTableau are set before the file is checked,
-                    // so they hold the chosen file even when loading fails later.
+                    // dateiname, pfadMerken and pfadZumTableau are set before the file is checked.
+                    // A file that is no .tba is not loaded, and pfadMerken is cleared again.
                     dateiname = Path.GetFileNameWithoutExtension(zip_pfad);
                     pfadMerken = ofd.FileName;
                     string extension = Path.GetExtension(zip_pfad);
@@ -504,8 +504,7 @@ namespace Der_Große_Preis
                     {
                         MessageBox.Show("Diese Datei ist vielleicht ein Rätseltableau aus der alten Version der Großen Preises.\nVersuchen Sie bitte, die Datei zu importieren. (Datei -> Tableau importieren).");
                     }
-                    // Only .tba archives are unpacked. For any other extension the following reads
-                    // use whatever is already in the temp folder.
+                    // Only .tba archives are unpacked and loaded.
                     if (extension.Equals(".tba"))
                     {
                         DirectoryInfo dirInfo = new DirectoryInfo(Path.Combine(Directory.GetParent(System.Windows.Forms.Application.UserAppDataPath).FullName, "temp"));
@@ -535,6 +534,12 @@ namespace Der_Große_Preis
                         }
 
                         ZipFile.ExtractToDirectory(zip_pfad, pfad_temp1);
+                    }
+                    else
+                    {
+                        //sonst würde der alte Inhalt des temp-Ordners geladen und "Tableau speichern" in diese Datei schreiben
+                        pfadMerken = null;
+                        return;
                     }
                     // xmlEinlesen is expected to fill ueberschriften and antworten from the
                     // unpacked files before they are used below.
@@ -626,8 +631,8 @@ namespace Der_Große_Preis
                                 // first one is used as the image file name inside the unpacked
                                 // images folder.
                                 string[] bildtext = antworten[i / 5, i % 5].Split(';');//voriger Stand aller Bildnamen
-                                Image image = Image.FromFile(Path.Combine(pfad_temp1, "images", bildtext[0]));
-                                MessageBox.Show(Path.Combine(pfad_temp1, "images", bildtext[0]));
+                                //aus einer Kopie im Speicher, damit die Datei nicht gesperrt bleibt und der temp-Ordner geleert werden kann
+                                Image image = Image.FromStream(new MemoryStream(File.ReadAllBytes(Path.Combine(pfad_temp1, "images", bildtext[0]))));
                                 labels[i].BackgroundImage = image;
                                 labels[i].BackgroundImageLayout = ImageLayout.Zoom;
                             }
@@ -659,11 +664,13 @@ namespace Der_Große_Preis
 
                     }
                     //nun müssen noch die Gruppen angepasst werden. Deshalb wird durchgezählt, um die Gruppe zu bestimmen
+                    aktiveGruppen = 6;
                     for (int i = 0; i < 6; i++)
                     {
 
                         gruppen[i].Text = blaetter[100 + i];
                         punkteAnzeigen[i].Text = blaetter[106 + i];
+                        punkteAnzeigen[i].Enabled = gruppen[i].Enabled = addieren[i].Enabled = true;
                         // A disabled group gets its label, name box and add button turned off. Its
                         // default name then replaces the marker text, so the marker never stays
                         // visible. Groups 1 and 2 are never saved as "nicht_aktiv".
@@ -672,6 +679,7 @@ namespace Der_Große_Preis
                             punkteAnzeigen[i].Enabled = false;
                             gruppen[i].Enabled = false;
                             addieren[i].Enabled = false;
+                            aktiveGruppen--;
 
                             if (i == 2)
                             {
@@ -954,13 +962,13 @@ namespace Der_Große_Preis
 
 
         /// <summary>
-        /// Returns the colour picked in the dialog. On cancel it returns the default Color value,
-        /// which is Color.Empty, and callers apply that value as it is.
+        /// Returns the colour picked in the dialog. On cancel it returns the old colour, so
+        /// nothing changes.
         /// </summary>
-        private Color hinterGrund()
+        private Color hinterGrund(Color alteFarbe)
         {
             // https://docs.microsoft.com/en-us/dotnet/api/system.windows.forms.colordialog.color?view=netframework-4.8
-            Color c = new Color();
+            Color c = alteFarbe;
             ColorDialog MyDialog = new ColorDialog();
             // Allows the user to select a custom color.
             MyDialog.AllowFullOpen = true;
@@ -1003,7 +1011,7 @@ namespace Der_Große_Preis
             //alte_farbe ist für die Suche der zu ändernden Farbe
             Color alte_farbe = lbPunkte1.BackColor;
             //neue Farbe für die Felder
-            Color neue_farbe = hinterGrund();
+            Color neue_farbe = hinterGrund(alte_farbe);
             //die neue Farbe gilt auch für die Anzeige der Punkte:
             lbPunkte1.BackColor = neue_farbe;
             lbPunkte1Hintergrund = neue_farbe;
@@ -1016,7 +1024,7 @@ namespace Der_Große_Preis
             //alte_farbe ist für die Suche der zu ändernden Farbe
             Color alte_farbe = lbPunkte2.BackColor;
             //neue Farbe für die Felder
-            Color neue_farbe = hinterGrund();
+            Color neue_farbe = hinterGrund(alte_farbe);
             lbPunkte2.BackColor = neue_farbe;
             lbPunkte2Hintergrund = neue_farbe;
             hintergrundfarbeAnpassen(alte_farbe, neue_farbe);
@@ -1027,7 +1035,7 @@ namespace Der_Große_Preis
             //alte_farbe ist für die Suche der zu ändernden Farbe
             Color alte_farbe = lbPunkte3.BackColor;
             //neue Farbe für die Felder
-            Color neue_farbe = hinterGrund();
+            Color neue_farbe = hinterGrund(alte_farbe);
             lbPunkte3.BackColor = neue_farbe;
             lbPunkte3Hintergrund = neue_farbe;
             hintergrundfarbeAnpassen(alte_farbe, neue_farbe);
@@ -1038,7 +1046,7 @@ namespace Der_Große_Preis
             //alte_farbe ist für die Suche der zu ändernden Farbe
             Color alte_farbe = lbPunkte4.BackColor;
             //neue Farbe für die Felder
-            Color neue_farbe = hinterGrund();
+            Color neue_farbe = hinterGrund(alte_farbe);
             lbPunkte4.BackColor = neue_farbe;
             lbPunkte4Hintergrund = neue_farbe;
             hintergrundfarbeAnpassen(alte_farbe, neue_farbe);
@@ -1049,7 +1057,7 @@ namespace Der_Große_Preis
             //alte_farbe ist für die Suche der zu ändernden Farbe
             Color alte_farbe = lbPunkte5.BackColor;
             //neue Farbe für die Felder
-            Color neue_farbe = hinterGrund();
+            Color neue_farbe = hinterGrund(alte_farbe);
             lbPunkte5.BackColor = neue_farbe;
             lbPunkte5Hintergrund = neue_farbe;
             hintergrundfarbeAnpassen(alte_farbe, neue_farbe);
@@ -1060,7 +1068,7 @@ namespace Der_Große_Preis
             //alte_farbe ist für die Suche der zu ändernden Farbe
             Color alte_farbe = lbPunkte6.BackColor;
             //neue Farbe für die Felder
-            Color neue_farbe = hinterGrund();
+            Color neue_farbe = hinterGrund(alte_farbe);
             lbPunkte6.BackColor = neue_farbe;
             lbPunkte6Hintergrund = neue_farbe;
             hintergrundfarbeAnpassen(alte_farbe, neue_farbe);
@@ -1248,7 +1256,7 @@ namespace Der_Große_Preis
             {
                 if (eintrag.Length > 0 && File.Exists(bild))
                 {
-                    Image image = Image.FromFile(bild);
+                    Image image = Image.FromStream(new MemoryStream(File.ReadAllBytes(bild)));
                     labels[i].Text = "";
                     labels[i].BackgroundImage = image;
                     labels[i].BackgroundImageLayout = ImageLayout.Zoom;

@@ -223,6 +223,9 @@ public class BoardTests
         Klick(wieder, "button1_2");
         Klick(wieder, "btnPunkte1");
         Assert.Equal("60", Feld<Label>(wieder, "lbPunkte1").Text);
+        // saved again, the game keeps the point colours it was loaded with
+        Klick(wieder, "toolStripButtonSpeichern");
+        Assert.Equal(Color.FromArgb(10, 20, 30), Feld<Label>(Oeffnen(gespeichert), "lbPunkte1").BackColor);
     }
 
     [Fact]
@@ -239,7 +242,8 @@ public class BoardTests
     [Fact]
     public void TableauSchliessen()
     {
-        Tableau t = Oeffnen(NeuesSpiel(Ordner()));
+        string datei = NeuesSpiel(Ordner());
+        Tableau t = Oeffnen(datei);
         Feld<ComboBox>(t, "comboBox1").SelectedIndex = 3;
         Klick(t, "button1_1");
         Klick(t, "btnPunkte4");
@@ -256,6 +260,11 @@ public class BoardTests
         // no field is revealed any more, so an award gives nothing
         Klick(t, "btnPunkte1");
         Assert.Equal("0", Feld<Label>(t, "lbPunkte1").Text);
+        // a game of six groups makes all six active again
+        Datei(datei);
+        Klick(t, "spielÖffnenToolStripMenuItem");
+        Assert.True(Feld<Button>(t, "btnPunkte6").Enabled);
+        Assert.Equal(6, Feld<int>(t, "aktiveGruppen"));
     }
 
     // prints from the preview with its own print button; returns the text of the PDF that the PDF printer writes
@@ -340,5 +349,10 @@ public class BoardTests
         Assert.NotEqual(alt.ToArgb(), neu.ToArgb());
         Assert.Equal(neu, Felder(t)[6].BackColor);
         Assert.Equal(Color.White, Felder(t)[7].BackColor);
+        // cancelled: the group and its fields keep their colour
+        Antworten(f => f.Close());
+        Klick(t, "HintergrundfarbeAendernGrp3");
+        Assert.Equal(neu, Feld<Label>(t, "lbPunkte3").BackColor);
+        Assert.Equal(neu, Felder(t)[6].BackColor);
     }
 }
