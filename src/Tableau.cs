@@ -457,12 +457,12 @@ namespace Der_Große_Preis
 
                 // The file goes into pfad, and the whole of pfad is then zipped. Whatever else
                 // lies in that folder ends up in the saved game too.
-                StreamWriter sw3 = new StreamWriter(Path.Combine(pfad, "spielstandMerken.txt"));
+                StreamWriter sw = new StreamWriter(Path.Combine(pfad, "spielstandMerken.txt"));
 
-                sw3.WriteLine(spielstand_zum_abspeichern);
+                sw.WriteLine(spielstand_zum_abspeichern);
 
 
-                sw3.Close();
+                sw.Close();
             }
             catch (Exception ex)
             {
@@ -557,7 +557,7 @@ namespace Der_Große_Preis
                     // 21. Buttons follow at 75 to 99, group names at 100 to 105, points at 106 to
                     // 111 and point colours at 112 to 117. This layout must stay in step with
                     // aktuellesSpielSpeichernToolStripMenuItem_Click.
-                    String[] blaetter = spielstand.Split('\n');
+                    String[] zeilen = spielstand.Split('\n');
                     //die Spalten-Überschriften einsetzen 
                     lbKategorie1.Text = ueberschriften[0];
                     lbKategorie2.Text = ueberschriften[1];
@@ -567,34 +567,34 @@ namespace Der_Große_Preis
 
                     //Die Feldtexte aus dem String extrahieren:
                     string[] feldtexte = new string[25];
-                    string[] ww = new string[25];
-                    string[] zz = new string[25];
+                    string[] mitBild = new string[25];
+                    string[] feldfarben = new string[25];
 
-                    int[] clr = new int[4];
+                    int[] argb = new int[4];
 
-                    int Zeilen = 0;
+                    int zeile = 0;
                     // Splits the first 75 lines into colour, image flag and text for each of the
                     // 25 fields.
                     for (int i = 0; i < 25; i++)
                     {
-                        zz[i] = blaetter[Zeilen];
-                        ww[i] = blaetter[Zeilen + 1];
-                        feldtexte[i] = blaetter[Zeilen + 2];
-                        Zeilen = Zeilen + 3;
+                        feldfarben[i] = zeilen[zeile];
+                        mitBild[i] = zeilen[zeile + 1];
+                        feldtexte[i] = zeilen[zeile + 2];
+                        zeile = zeile + 3;
                     }
                     //die Hintergründe der Labels und die Antworten einsetzen 
                     for (int i = 0; i < 25; i++)
                     {
                         // A named colour such as "Color [White]" or "Color [LightYellow]" has no '='
                         // and is set by its name. Other colours are taken apart from their A, R, G, B parts.
-                        if (zz[i].Contains("="))
+                        if (feldfarben[i].Contains("="))
                         {
                             // Removes the leading "Color [" (seven characters) and turns the
                             // closing bracket into a space.
-                            zz[i] = zz[i].Remove(0, 7);
-                            zz[i] = zz[i].Replace(']', ' ');
+                            feldfarben[i] = feldfarben[i].Remove(0, 7);
+                            feldfarben[i] = feldfarben[i].Replace(']', ' ');
                             string[] c = new string[4];
-                            c = zz[i].Split(',');
+                            c = feldfarben[i].Split(',');
                             for (int j = 0; j < c.Length; j++)
                             {
                                 c[j].Trim();
@@ -603,24 +603,24 @@ namespace Der_Große_Preis
                                 c[j] = c[j].Remove(0, 2);
                                 c[j] = c[j].Replace('=', ' ');
                                 c[j].TrimStart();
-                                // clr takes the parts in order A, R, G, B, matching the order of
+                                // argb takes the parts in order A, R, G, B, matching the order of
                                 // the Color.FromArgb arguments.
-                                clr[j] = Int32.Parse(c[j]);
+                                argb[j] = Int32.Parse(c[j]);
 
                             }
-                            labels[i].BackColor = Color.FromArgb(clr[0], clr[1], clr[2], clr[3]);
+                            labels[i].BackColor = Color.FromArgb(argb[0], argb[1], argb[2], argb[3]);
                         }
                         
 
 
                         else
                         {
-                            labels[i].BackColor = Color.FromName(zz[i].Substring(7).TrimEnd(']'));
+                            labels[i].BackColor = Color.FromName(feldfarben[i].Substring(7).TrimEnd(']'));
 
                         }
                         // An image is loaded only when the field was saved with an image and its
                         // button still reads "Antwort".
-                        if (ww[i].Equals("true") && (blaetter[75 + i].Equals("Antwort")))
+                        if (mitBild[i].Equals("true") && (zeilen[75 + i].Equals("Antwort")))
                         {
 
                             try
@@ -650,7 +650,7 @@ namespace Der_Große_Preis
                                 }
                             }
                         }
-                        else if (ww[i].Equals("true") && (blaetter[75 + i].Equals("Joker")))//eigentlich unnötig, jedoch möglich, dass Bilder nicht geladen werden können
+                        else if (mitBild[i].Equals("true") && (zeilen[75 + i].Equals("Joker")))//eigentlich unnötig, jedoch möglich, dass Bilder nicht geladen werden können
                         {
                             labels[i].Text = "Joker";
                         }
@@ -660,7 +660,7 @@ namespace Der_Große_Preis
                         }
                         // Restoring the button text keeps the state of each field, which is read
                         // again when this game is saved next.
-                        buttons[i].Text = blaetter[75 + i];
+                        buttons[i].Text = zeilen[75 + i];
 
                     }
                     //nun müssen noch die Gruppen angepasst werden. Deshalb wird durchgezählt, um die Gruppe zu bestimmen
@@ -668,13 +668,13 @@ namespace Der_Große_Preis
                     for (int i = 0; i < 6; i++)
                     {
 
-                        gruppen[i].Text = blaetter[100 + i];
-                        punkteAnzeigen[i].Text = blaetter[106 + i];
+                        gruppen[i].Text = zeilen[100 + i];
+                        punkteAnzeigen[i].Text = zeilen[106 + i];
                         punkteAnzeigen[i].Enabled = gruppen[i].Enabled = addieren[i].Enabled = true;
                         // A disabled group gets its label, name box and add button turned off. Its
                         // default name then replaces the marker text, so the marker never stays
                         // visible. Groups 1 and 2 are never saved as "nicht_aktiv".
-                        if (blaetter[100 + i].Equals("nicht_aktiv"))//wenn jetzt die Gruppe nicht_aktiv auftaucht, wird sie deaktiviert
+                        if (zeilen[100 + i].Equals("nicht_aktiv"))//wenn jetzt die Gruppe nicht_aktiv auftaucht, wird sie deaktiviert
                         {
                             punkteAnzeigen[i].Enabled = false;
                             gruppen[i].Enabled = false;
@@ -702,7 +702,7 @@ namespace Der_Große_Preis
                         }
                     }
                     //Jetzt müssen noch die Punkte und die Anzeigefarbe gesetzt werden:
-                    String[] punkt_Hintergrund = new String[6] { blaetter[112], blaetter[113], blaetter[114], blaetter[115], blaetter[116], blaetter[117] };
+                    String[] punkt_Hintergrund = new String[6] { zeilen[112], zeilen[113], zeilen[114], zeilen[115], zeilen[116], zeilen[117] };
 
                     for (int i = 0; i < 6; i++)
                     {
@@ -724,10 +724,10 @@ namespace Der_Große_Preis
                             c[j] = c[j].Remove(0, 2);
                             c[j] = c[j].Replace('=', ' ');
                             c[j].TrimStart();
-                            clr[j] = Int32.Parse(c[j]);
+                            argb[j] = Int32.Parse(c[j]);
 
                         }
-                        punkteAnzeigen[i].BackColor = Color.FromArgb(clr[0], clr[1], clr[2], clr[3]);
+                        punkteAnzeigen[i].BackColor = Color.FromArgb(argb[0], argb[1], argb[2], argb[3]);
 
                     }
                     //die gespeicherten Farben folgen den geladenen, damit das nächste Speichern sie behält
