@@ -30,7 +30,7 @@ namespace Der_Große_Preis
         int aktiveGruppen = 6;
         //das Feld, das zuletzt aufgedeckt wurde und noch keine Punkte vergeben hat
         int aktuellesFeld = -1;
-        //der Ordner, in den "Spiel öffnen" entpackt
+        //der Ordner "temp" neben dem versionierten UserAppDataPath, in den "Spiel öffnen" entpackt
         string pfad = Path.Combine(Directory.GetParent(System.Windows.Forms.Application.UserAppDataPath).FullName, "temp");
         string dateiname, pfadMerken, pfadZumTableau;
         int punkteGruppe1, punkteGruppe2, punkteGruppe3, punkteGruppe4, punkteGruppe5, punkteGruppe6;
@@ -217,12 +217,11 @@ namespace Der_Große_Preis
 
             if (sfd.ShowDialog() == DialogResult.OK)
             {
-                string filename = sfd.FileName;
                 try
                 {
                     // CreateFromDirectory throws if the target file already exists, and that
                     // exception is shown in the message box.
-                    ZipFile.CreateFromDirectory(pfad, filename);
+                    ZipFile.CreateFromDirectory(pfad, sfd.FileName);
                 }
                 catch (Exception ex)
                 {
@@ -448,8 +447,6 @@ namespace Der_Große_Preis
             spielstand_speichern.Append(lbPunkte6Hintergrund.ToString() + "\n");
 
 
-            String spielstand_zum_abspeichern = spielstand_speichern.ToString();
-
             //Jetzt wird der Spielstand in eine Datei gespeichert
 
             try
@@ -459,7 +456,7 @@ namespace Der_Große_Preis
                 // lies in that folder ends up in the saved game too.
                 StreamWriter sw = new StreamWriter(Path.Combine(pfad, "spielstandMerken.txt"));
 
-                sw.WriteLine(spielstand_zum_abspeichern);
+                sw.WriteLine(spielstand_speichern.ToString());
 
 
                 sw.Close();
@@ -478,16 +475,13 @@ namespace Der_Große_Preis
             if (ofd.ShowDialog() == DialogResult.OK)
             {
                 String spielstand;
-                // The temp folder sits next to the versioned UserAppDataPath folder, not inside
-                // it.
-                string pfad_temp1 = Path.Combine(Directory.GetParent(System.Windows.Forms.Application.UserAppDataPath).FullName, "temp");
 
                 try
                 {
                     //Der temp-Ordner im UserAppDataPath wird erstellt, wenn er noch nicht vorhanden ist
-                    if (!Directory.Exists(pfad_temp1))
+                    if (!Directory.Exists(pfad))
                     {
-                        Directory.CreateDirectory(pfad_temp1);
+                        Directory.CreateDirectory(pfad);
                     }
 
                     //die zip-Datei
@@ -533,7 +527,7 @@ namespace Der_Große_Preis
                             }
                         }
 
-                        ZipFile.ExtractToDirectory(zip_pfad, pfad_temp1);
+                        ZipFile.ExtractToDirectory(zip_pfad, pfad);
                     }
                     else
                     {
@@ -543,11 +537,11 @@ namespace Der_Große_Preis
                     }
                     // xmlEinlesen is expected to fill ueberschriften and antworten from the
                     // unpacked files before they are used below.
-                    xmlEinlesen(pfad_temp1);
+                    xmlEinlesen(pfad);
 
 
                     // das Einlesen des gemerkten Strings in die Datei 
-                    StreamReader sr = new StreamReader(Path.Combine(pfad_temp1, "spielstandMerken.txt"));
+                    StreamReader sr = new StreamReader(Path.Combine(pfad, "spielstandMerken.txt"));
 
                     spielstand = sr.ReadToEnd();
                     sr.Close();
@@ -593,8 +587,7 @@ namespace Der_Große_Preis
                             // closing bracket into a space.
                             feldfarben[i] = feldfarben[i].Remove(0, 7);
                             feldfarben[i] = feldfarben[i].Replace(']', ' ');
-                            string[] c = new string[4];
-                            c = feldfarben[i].Split(',');
+                            string[] c = feldfarben[i].Split(',');
                             for (int j = 0; j < c.Length; j++)
                             {
                                 c[j].Trim();
@@ -632,7 +625,7 @@ namespace Der_Große_Preis
                                 // images folder.
                                 string[] bildtext = antworten[i / 5, i % 5].Split(';');//voriger Stand aller Bildnamen
                                 //aus einer Kopie im Speicher, damit die Datei nicht gesperrt bleibt und der temp-Ordner geleert werden kann
-                                Image image = Image.FromStream(new MemoryStream(File.ReadAllBytes(Path.Combine(pfad_temp1, "images", bildtext[0]))));
+                                Image image = Image.FromStream(new MemoryStream(File.ReadAllBytes(Path.Combine(pfad, "images", bildtext[0]))));
                                 labels[i].BackgroundImage = image;
                                 labels[i].BackgroundImageLayout = ImageLayout.Zoom;
                             }
@@ -714,8 +707,7 @@ namespace Der_Große_Preis
                         }
                         punkt_Hintergrund[i] = punkt_Hintergrund[i].Remove(0, 7);
                         punkt_Hintergrund[i] = punkt_Hintergrund[i].Replace(']', ' ');
-                        string[] c = new string[4];
-                        c = punkt_Hintergrund[i].Split(',');
+                        string[] c = punkt_Hintergrund[i].Split(',');
                         for (int j = 0; j < c.Length; j++)
                         {
                             c[j].Trim();
@@ -743,7 +735,7 @@ namespace Der_Große_Preis
                 }
                 catch (Exception ex)
                 {
-                    MessageBox.Show("Das Laden der Datei hat nicht geklappt.\n" + ex.Message + "\n" + pfad_temp1);
+                    MessageBox.Show("Das Laden der Datei hat nicht geklappt.\n" + ex.Message + "\n" + pfad);
                 }
             }
         }
