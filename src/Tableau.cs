@@ -501,7 +501,7 @@ namespace Der_Große_Preis
                     // Only .tba archives are unpacked and loaded.
                     if (extension.Equals(".tba"))
                     {
-                        DirectoryInfo dirInfo = new DirectoryInfo(Path.Combine(Directory.GetParent(System.Windows.Forms.Application.UserAppDataPath).FullName, "temp"));
+                        DirectoryInfo dirInfo = new DirectoryInfo(pfad);
 
                         // The folder is emptied first because ExtractToDirectory throws when a
                         // file it would write already exists.
